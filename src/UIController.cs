@@ -1,0 +1,251 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using TMPro;
+using DG.Tweening;
+
+/// <summary>
+/// Game-screen HUD: registers itself with UIManager, shows progress and collected counts, plays hit
+/// and damage effects, and opens the pause and game-over menus.
+/// </summary>
+public class UIController : UMonoBehaviour 
+{
+	[SerializeField][Header("Transforms")]
+	public Transform CollectPosition;
+	[SerializeField][Header("Game UI")] private Transform GameUIModal;
+	[SerializeField] private TextMeshProUGUI GamesCollected;
+	[SerializeField] private Slider ProgressSlider;
+
+	[SerializeField][Header("CanvasGroups")] private CanvasGroup ProgressCanvasGroup;
+	[SerializeField] private CanvasGroup GamesCreatedCanvasGroup;
+
+	[Header("Pause Menu")]
+	[SerializeField] private PauseModal PauseModal;
+	[SerializeField] private Button ResumeButton;
+
+	[SerializeField][Header("GameOver Menu")] private Transform GameOverMoadel;
+
+	[SerializeField][Header("Blockers")] private UIBlocker Blocker;
+	[SerializeField] private UIBlocker GameOverBlocker;
+
+	[Header("Images")]
+	[SerializeField] private Image BloodSplatter;
+	[SerializeField] private Image ProgressBorderEffectPositive;
+	[SerializeField] private Image ProgressBorderEffectNegative;
+
+	private int m_CurrentProgress;
+	public bool IsGamesActive {get {return m_IsGamesActive;}}
+	private bool m_IsGamesActive;
+
+	public void Awake()
+	{
+		USingleton<UIManager>.Instance.UIController = this;
+		USingleton<UIManager>.Instance.SetAnchor(transform);
+
+		// Both HUD groups start hidden and are faded in later by EnableProgressBar or EnableGames.
+		ProgressCanvasGroup.alpha = 0;
+		GamesCreatedCanvasGroup.alpha = 0;
+
+		// Splatter starts fully transparent; CheckBloodSplatterRotation only re-randomises the
+		// flip while alpha is exactly 0.
+		BloodSplatter.color = new Color(BloodSplatter.color.r, BloodSplatter.color.g, BloodSplatter.color.b, 0);
+		USingleton<UIManager>.Instance.Blocker = Blocker;
+		USingleton<UIManager>.Instance.GameOverBlocker = GameOverBlocker;
+
+		USingleton<AudioManager>.Instance.CurrentGameMusic = "GamePlayMusic";
+		USingleton<AudioManager>.Instance.PlayMusic(USingleton<AudioManager>.Instance.CurrentGameMusic, true);
+
+		// The camera controller is looked up only if nothing has assigned one yet.
+		if (USingleton<GameManager>.Instance.CameraController == null)
+			USingleton<GameManager>.Instance.CameraController = Camera.main.GetComponent<CameraController>();
+
+		// On the first run the camera starts only after the intro finishes; otherwise it starts at
+		// once.
+		if (!USingleton<GameManager>.Instance.IntroComplete)
+		{
+			USingleton<GameManager>.Instance.IntroController = USingleton<UIManager>.Instance.Show<IntroController>("Intro");
+			USingleton<GameManager>.Instance.IntroController.PlayIntro(() => {
+				USingleton<GameManager>.Instance.CameraController.StartGameCamera();
+			});
+		}
+		else
+		{
+			USingleton<GameManager>.Instance.CameraController.StartGameCamera();
+		}
+	}
+
+	public void OnEnable()
+	{
+		ResumeButton.onClick.AddListener(HandResumeButtonOnClick);
+		// Re-anchors to this RectTransform on each enable, after Awake has anchored to the plain
+		// transform.
+		USingleton<UIManager>.Instance.SetAnchor(GetComponent<RectTransform>());
+
+		ProgressCanvasGroup.alpha = 0;
+	}
+
+	public void OnDisable()
+	{
+		ResumeButton.onClick.RemoveListener(HandResumeButtonOnClick);
+	}
+
+	public void PositiveEffect()
+	{
+		USingleton<AudioManager>.Instance.PlaySoundRandomPitch("ProgressBarPositive", 0f);
+		AnimateBorderEffect(ProgressBorderEffectPositive);
+	}
+
+	public void NegativeEffect()
+	{
+		USingleton<AudioManager>.Instance.PlaySound("BadMash", 0f, 1f);
+		AnimateBorderEffect(ProgressBorderEffectNegative);
+	}
+
+	/// <summary>
+	/// Pops the border from 1.3x scale and 0.4 alpha down to 1x and 0 over 0.25s, then hides it.
+	/// Earlier tweens are killed first so rapid hits restart the effect instead of stacking.
+	/// </summary>
+	private void AnimateBorderEffect(Image _borderEffect)
+	{
+		_borderEffect.gameObject.SetActive(true);
+		_borderEffect.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
+		_borderEffect.transform.DOKill();
+		_borderEffect.transform.DOScale(1, 0.25f).SetEase(Ease.Linear);
+	
+		Color effectColour = _borderEffect.color;
+		effectColour.a = 0.4f;
+		_borderEffect.color = effectColour;
+		_borderEffect.DOKill();
+		_borderEffect.DOFade(0, 0.25f).SetEase(Ease.Linear).OnComplete(() => {
+			_borderEffect.gameObject.SetActive(false);
+		});
+	}
+
+	/// <summary>
+	/// With doTween, fades to alpha over duration and then fades out over 2s unless boss mode or
+	/// game over holds the splatter on screen. Without it, alpha is set at once.
+	/// </summary>
+	public void SetBloodSplatter(float alpha, bool doTween = false, float duration = 0)
+	{
+		CheckBloodSplatterRotation();
+
+		if (doTween)
+		{
+			BloodSplatter.DOKill();
+			BloodSplatter.DOFade(alpha, duration).SetEase(Ease.Linear).OnComplete(() => {
+				if (!USingleton<GameManager>.Instance.IsBossModeActive && !USingleton<GameManager>.Instance.isGameOver )
+				{
+					BloodSplatter.DOFade(0, 2).SetEase(Ease.Linear);
+				}
+			});	
+		}
+		else
+		{
+			Color bloodColour = BloodSplatter.color;
+			bloodColour.a = alpha;
+			BloodSplatter.color = bloodColour;
+		}	
+	}
+
+	public void AddBloodSplatter(float alphaToAdd)
+	{
+		CheckBloodSplatterRotation();
+
+		// Stops adding once opaque; a single add can still overshoot past 1, e.g. 0.9 + 0.15 gives
+		// 1.05.
+		if (BloodSplatter.color.a < 1)
+		{
+			float alpha = BloodSplatter.color.a + alphaToAdd;
+			SetBloodSplatter(alpha, true, 0.1f);
+		}
+	}
+
+	private void CheckBloodSplatterRotation()
+	{
+		// Flip the splatter randomly only while it is invisible, so it never mirrors while on
+		// screen.
+		if (BloodSplatter.color.a == 0)
+		{
+			float reverseX = Random.value < 0.5f ? 1 : -1;
+			float reverseY = Random.value < 0.5f ? 1 : -1;
+			Vector3 scale = new Vector3(reverseX, reverseY, 1);
+			BloodSplatter.transform.localScale = scale;
+		}
+	}
+
+	public void EnableProgressBar()
+	{
+		m_IsGamesActive = true;
+		// The tween drives a local copy and writes it out each update, so one tween fades two
+		// groups; null checks cover groups destroyed mid-tween.
+		float alpha = ProgressCanvasGroup.alpha;
+		DOTween.To(() => alpha, (value) => alpha = value, 1, 0.5f).OnUpdate(() => {
+			if (ProgressCanvasGroup != null) ProgressCanvasGroup.alpha = alpha;
+			if (GamesCreatedCanvasGroup != null) GamesCreatedCanvasGroup.alpha = alpha;
+		});
+	}
+
+	public void EnableGames()
+	{
+		m_IsGamesActive = true;
+		float alpha = GamesCreatedCanvasGroup.alpha;
+		DOTween.To(() => alpha, (value) => alpha = value, 1, 0.5f).OnUpdate(() => {
+			if (GamesCreatedCanvasGroup != null) GamesCreatedCanvasGroup.alpha = alpha;
+		});
+	}
+
+	public void DisableGames()
+	{
+		 m_IsGamesActive = false;
+		float alpha = GamesCreatedCanvasGroup.alpha;
+		DOTween.To(() => alpha, (value) => alpha = value, 0, 0.5f).OnUpdate(() => {
+			if (GamesCreatedCanvasGroup != null) GamesCreatedCanvasGroup.alpha = alpha;
+		});
+	}
+
+	private void Update()
+	{
+		if (USingleton<GameManager>.Instance.isGameOver)
+		{
+			// Game-over UI is opened once, the first frame the game-over modal is found inactive.
+			if (!GameOverMoadel.gameObject.activeSelf)
+			{
+				GameUIModal.gameObject.SetActive(false);
+				USingleton<UIManager>.Instance.GameOverBlocker.Show();
+				GameOverMoadel.gameObject.SetActive(true);
+			}
+		}
+		else
+		{
+			// Only restart the slider tween when progress actually changes, so a running tween
+			// isn't killed every frame.
+			if (m_CurrentProgress != USingleton<GameManager>.Instance.currentProgress)
+			{
+				m_CurrentProgress = USingleton<GameManager>.Instance.currentProgress;
+				ProgressSlider.DOKill();
+				ProgressSlider.DOValue(m_CurrentProgress, 0.25f).SetEase(Ease.OutQuad);
+			}
+
+			GamesCollected.text = USingleton<GameManager>.Instance.gamesCollected.ToString() + " / " + USingleton<GameManager>.Instance.gamesNeeded.ToString();
+
+			if (Input.GetKeyDown(KeyBindings.PAUSE)) HandResumeButtonOnClick();
+		}
+	}
+
+	private void HandResumeButtonOnClick()
+	{ 
+		// Pause opens only when not already paused and no prompt is active; the pause key and the
+		// resume button share this path.
+		if (!USingleton<GameManager>.Instance.isPaused && !USingleton<UIManager>.Instance.ActivePrompt)
+		{
+			PauseModal.gameObject.SetActive(true);
+			PauseModal.Pause();
+		}
+	}
+
+	private void UnPause()
+	{
+		USingleton<UIManager>.Instance.Blocker.Hide();
+		USingleton<GameManager>.Instance.Pause();
+	}
+}
