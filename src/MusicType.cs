@@ -1,0 +1,7 @@
+/// <summary>
+/// Music tracks; each name is the clip's asset name.
+/// </summary>
+public enum MusicType
+{
+    GamePlayAlternateMusic
+}
