@@ -94,8 +94,7 @@ public static class Scenes
             ("m_ArmFlySwatter", Arm(player, "m_ArmFlySwatter", IdeaFairyPosition)),
             ("MotivationParticles", Particles(player, "MotivationParticles")),
             ("MotivationParticlesElGlitch", Particles(player, "MotivationParticlesElGlitch")),
-            ("MotivationParticlesDownFish", Particles(player, "MotivationParticlesDownFish")),
-            ("m_AttackRate", 0.3f));
+            ("MotivationParticlesDownFish", Particles(player, "MotivationParticlesDownFish")));
 
         GameObject enemies = Root("EnemySpawnController");
         Add<EnemySpawnController>(enemies,

@@ -50,7 +50,7 @@ public abstract class AbstractEnemy : UMonoBehaviour
 
 	public virtual void OnHit()
 	{
-		m_CanAttack = true;		
+		m_CanAttack = false;
 		EnemyCount--;
 		USingleton<GameManager>.Instance.DistractionCount++;
 

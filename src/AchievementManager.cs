@@ -107,9 +107,10 @@ public class AchievementManager : USingleton<AchievementManager>
     }
 
     /// <summary>
-    /// Every check funnels into here, so this is the single place that would record an unlock.
+    /// Every check funnels into here, so this is the single place that records an unlock, as a GameJolt trophy.
     /// </summary>
     private void UnlockAchievement(int achievementID)
     {
+        GameJolt.API.Trophies.Unlock(achievementID);
     }
 }

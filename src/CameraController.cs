@@ -48,14 +48,16 @@ public class CameraController : UMonoBehaviour
             // otherwise controls are enabled at once.
             if (USingleton<GameManager>.Instance.PlayerData.IsTutorialActive && !USingleton<GameManager>.Instance.TutorialComplete)
             {
-                if (USingleton<GameManager>.Instance.IntroComplete)
+                if (!USingleton<GameManager>.Instance.IntroComplete)
                 {
+                    // With no intro played, the tutorial opens at once.
                     USingleton<GameManager>.Instance.TutorialController = USingleton<UIManager>.Instance.Show<TutorialController>("Tutorial");
                     USingleton<GameManager>.Instance.TutorialController.PlayTutorial();
                 }
                 else
                 {
-                    // With the intro not yet complete, the tutorial opens 4 seconds later.
+                    // Just after the intro, the tutorial opens 4 seconds later, once the last intro line
+                    // has finished.
                     StartCoroutine(DelayTutorial());
                 }
             }

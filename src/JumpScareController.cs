@@ -77,6 +77,7 @@ public class JumpScareController : MonoBehaviour {
 		ScaryBear.SetActive( true);
 
 		AudioManager.Instance.PlaySound( "JumpScare", 0.0f, 1.0f);
+		AchievementManager.Instance.CheckJumpScareStatus();
 
 		Camera.main.transform.DOShakePosition( 0.2f, 1.0f, 20).SetEase( Ease.OutBounce);
 		ScaryBear.transform.DOShakeScale( SCARE_DURATION, new Vector3( 0.95f, 0.95f, 0.0f), 30, 180.0f).SetEase( Ease.OutBounce);

@@ -98,7 +98,7 @@ public class MainMenuModal : UMonoBehaviour
         m_WindowedToggle.onValueChanged.AddListener(HandleWindowedModeToggleOnValueChanged);
     }
 
-    private void OnDesable()
+    private void OnDisable()
     {
         m_PlayButton.onClick.RemoveListener(HandlePlayButtonOnClick);
         m_OptionsButton.onClick.RemoveListener(HandleOptionsButtonOnClick);
