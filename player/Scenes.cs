@@ -69,11 +69,13 @@ public static class Scenes
         GameObject options = ButtonObject(menu, "m_OptionsButton");
         GameObject credits = ButtonObject(menu, "m_CreditsButton");
         GameObject quit = ButtonObject(menu, "m_QuitButton");
+        Image flicker = Add<Image>(Child(menu, "m_LightFlicker"));
         Add<MainMenuModal>(menu, ("m_PlayButton", play.GetComponent<Button>()),
             ("m_OptionsButton", options.GetComponent<Button>()), ("m_OptionsCustomButton", options.GetComponent<CustomButton>()),
             ("m_CreditsButton", credits.GetComponent<Button>()), ("m_CreditsCustomButton", credits.GetComponent<CustomButton>()),
-            ("m_QuitButton", quit.GetComponent<Button>()));
-        Add<TitleScreenLightFlicker>(Root("TitleScreenLightFlicker"));
+            ("m_QuitButton", quit.GetComponent<Button>()), ("m_LightFlicker", flicker),
+            ("m_MenuStartPosition", Point(menu, "m_MenuStartPosition", 0, -1080)), ("m_MenuEndPosition", Point(menu, "m_MenuEndPosition", 0, 0)));
+        Add<TitleScreenLightFlicker>(Root("TitleScreenLightFlicker"), ("m_LightFlicker", flicker));
         Add<LightBulbSwing>(Root("LightBulb"));
         Activate();
     }
@@ -128,10 +130,11 @@ public static class Scenes
         GameObject canvas = Root("Canvas");
         canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
         GameObject pause = Child(canvas, "PauseModal");
-        Add<PauseModal>(pause);
+        Add<PauseModal>(pause, ("m_RectTransform", pause.transform),
+            ("m_StartPosition", Point(pause, "m_StartPosition", 0, 1080)), ("m_EndPosition", Point(pause, "m_EndPosition", 0, -1080)));
         pause.SetActive(false);
         GameObject gameOver = Child(canvas, "GameOverModal");
-        Add<GameOverModal>(gameOver);
+        Add<GameOverModal>(gameOver, ("m_ModalStartPos", Point(gameOver, "m_ModalStartPos", 0, 1080)));
         gameOver.SetActive(false);
         GameObject progress = Child(canvas, "ProgressSlider");
         Add<Slider>(progress, ("maxValue", 100f));
@@ -140,6 +143,12 @@ public static class Scenes
         Add<KeySpamController>(Child(canvas, "KeySpam"));
         Add<UIWorldPositionController>(Child(canvas, "WorldLabel"));
         Activate();
+    }
+
+    /// <summary>A marker that a panel slides to or from.</summary>
+    private static RectTransform Point(GameObject parent, string name, float x, float y)
+    {
+        return (RectTransform)Child(parent, name, x, y).transform;
     }
 
     /// <summary>A Button with its CustomButton on the same object.</summary>
