@@ -84,7 +84,7 @@ public abstract class GameTest : IDisposable
             string key = Hittable("IdeaFairy") ? "W" : Hittable("ElGlitch") ? "D" : Hittable("Downfish") ? "A" : "S";
             Type("key " + key, key == "S" ? "wait 0.05" : "wait 0.4");
         }
-        Assert.Fail("no game was done");
+        Assert.Fail("no game was done: " + Host.State());
     }
 
     /// <summary>Plays the level to its end and waits for the next one.</summary>
@@ -92,7 +92,7 @@ public abstract class GameTest : IDisposable
     {
         int level = Game.currentLevel;
         if (Game.IsBossModeActive) Mash();
-        else while (Game.currentLevel == level) Collect();
+        else while (Game.gamesCollected < Game.gamesNeeded) Collect();
         Until(() => Game.currentLevel > level);
     }
 
@@ -102,7 +102,8 @@ public abstract class GameTest : IDisposable
         for (int i = 0; Game.IsBossModeActive; i++)
         {
             Assert.True(i < 20, "the boss was not beaten");
-            Type("wait 0.3", "key " + Prompt);
+            Type("wait 0.3");
+            Type("key " + Prompt);
         }
     }
 

@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class IntroTests : GameTest
+{
+    [Fact]
+    public void TheVoicedIntroPlaysItsSixPartsThenTheCameraDropsAndPlayBegins()
+    {
+        Type("wait 7", "click m_PlayButton", "wait 1.5");
+        Assert.Equal("MainGame", Engine.SceneName);
+        Dictionary<string, float> starts = new Dictionary<string, float>();
+        Until(() =>
+        {
+            foreach (string voice in Engine.Sounds.Where(s => s.StartsWith("IntroVoice_") && !starts.ContainsKey(s)).ToList())
+                starts[voice] = Time.time;
+            return Game.IntroComplete;
+        });
+        Assert.Equal(new[] { "IntroVoice_01", "IntroVoice_02", "IntroVoice_03", "IntroVoice_04", "IntroVoice_05", "IntroVoice_06" }, starts.Keys);
+        Assert.InRange(starts["IntroVoice_02"] - starts["IntroVoice_01"], 1.9f, 2.2f);
+        Assert.Equal(0, Game.currentLevel);
+        Type("wait 2.1");
+        Assert.InRange(Camera.main.transform.position.y, -3.6f, -2.4f);
+        Assert.Equal((1, 50), (Game.currentLevel, Game.currentProgress));
+    }
+
+    [Fact]
+    public void SkipFadesTheIntroOutAndFinishesASecondLater()
+    {
+        Type("wait 7", "click m_PlayButton", "wait 3", "click m_SkipButton", "wait 0.9");
+        Assert.False(Game.IntroComplete);
+        Type("wait 0.2");
+        Assert.True(Game.IntroComplete);
+        Assert.Null(Engine.Find("Intro"));
+        Type("wait 2.1");
+        Assert.Equal(1, Game.currentLevel);
+    }
+
+    [Fact]
+    public void TheTutorialLeadsThroughTheFirstFiveLevels()
+    {
+        StartGame(tutorial: true);
+        Assert.Equal("S", Prompt);
+        Assert.Equal(1f, Find<CanvasGroup>("ProgressCanvasGroup").alpha);
+        Type("key S", "key S", "key S", "key S", "key S", "wait 1");
+        Assert.NotNull(Engine.Find("m_GameBoxIntro"));
+        Type("click CloseButton", "wait 1", "click Collectable");
+
+        PlayerController player = Game.PlayerController;
+        (int level, string modal, bool punch, bool spray, bool swat)[] steps =
+        {
+            (2, "m_IdeaFairyIntro", false, false, true), (3, "m_ElGlitchIntro", true, false, false),
+            (4, "m_DownfishIntro", false, true, false), (5, "m_CreepIntro", true, true, true),
+        };
+        foreach (var step in steps)
+        {
+            Until(() => Game.currentLevel == step.level && Engine.Find("CloseButton") != null, 10f);
+            Assert.NotNull(Engine.Find(step.modal));
+            Assert.False(Game.TutorialComplete);
+            Type("click CloseButton", "wait 0.6");
+            Assert.Equal((step.punch, step.spray, step.swat),
+                (Build.Get<bool>(player, "m_CanPunch"), Build.Get<bool>(player, "m_CanSpray"), Build.Get<bool>(player, "m_CanSwat")));
+            FinishLevel();
+        }
+        Assert.True(Game.TutorialComplete);
+    }
+}
