@@ -141,7 +141,7 @@ public static class Scenes
         Add<UIController>(canvas, ("PauseModal", pause.GetComponent<PauseModal>()), ("GameOverMoadel", gameOver.transform),
             ("ProgressSlider", progress.GetComponent<Slider>()));
         Add<KeySpamController>(Child(canvas, "KeySpam"));
-        Add<UIWorldPositionController>(Child(canvas, "WorldLabel"));
+        Add<UIWorldPositionController>(Child(canvas, "WorldLabel"), ("m_WorldPosition", player.transform));
         Activate();
     }
 
