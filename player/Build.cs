@@ -76,7 +76,7 @@ public static class Build
             foreach (FieldInfo field in t.GetFields(Fields))
             {
                 bool serialized = field.IsPublic || field.GetCustomAttribute<SerializeField>() != null;
-                if (!serialized || (field.Attributes & FieldAttributes.NotSerialized) != 0 || field.IsInitOnly || field.GetValue(component) != null) continue;
+                if (!serialized || field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly || field.GetValue(component) != null) continue;
                 Type type = field.FieldType;
                 Type element = type.IsArray ? type.GetElementType()
                     : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
