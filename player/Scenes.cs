@@ -59,10 +59,7 @@ public static class Scenes
 
     private static void MainMenu()
     {
-        GameObject camera = Root("Main Camera", 0, 0, -10);
-        camera.tag = "MainCamera";
-        Add<Camera>(camera);
-        Add<CameraController>(camera, ("m_IsTitleScreen", true));
+        MainCamera(-10, titleScreen: true);
 
         GameObject menu = Root("MainMenu");
         GameObject play = ButtonObject(menu, "m_PlayButton");
@@ -82,10 +79,7 @@ public static class Scenes
 
     private static void MainGame()
     {
-        GameObject camera = Root("Main Camera", 0, 0, -17);
-        camera.tag = "MainCamera";
-        Add<Camera>(camera);
-        Add<CameraController>(camera);
+        MainCamera(-17, titleScreen: false);
 
         Add<LightingController>(Root("Lighting"), ("m_BossColor", Color.red));
 
@@ -143,6 +137,14 @@ public static class Scenes
         Add<KeySpamController>(Child(canvas, "KeySpam"));
         Add<UIWorldPositionController>(Child(canvas, "WorldLabel"), ("m_WorldPosition", player.transform));
         Activate();
+    }
+
+    private static void MainCamera(float z, bool titleScreen)
+    {
+        GameObject camera = Root("Main Camera", 0, 0, z);
+        camera.tag = "MainCamera";
+        Add<Camera>(camera);
+        Add<CameraController>(camera, ("m_IsTitleScreen", titleScreen));
     }
 
     /// <summary>A marker that a panel slides to or from.</summary>
