@@ -10,9 +10,9 @@ namespace ParticlePlayground
     {
         public List<ManipulatorObjectC> manipulators = new List<ManipulatorObjectC>();
 
-        public bool emit { get; private set; }
+        private bool m_Emitting;
 
-        public void Emit(bool setEmission) { emit = setEmission; }
+        public void Emit(bool setEmission) { m_Emitting = setEmission; }
     }
 
     public class ManipulatorObjectC

@@ -10,25 +10,23 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double s_Time, s_Unscaled;
+        internal static double s_Time;
 
         public static float timeScale = 1f;
         public static float time { get { return (float)s_Time; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get { return (float)s_Unscaled; } }
         public static float unscaledDeltaTime { get; private set; }
 
         internal static void Advance()
         {
             unscaledDeltaTime = Engine.FrameTime;
             deltaTime = Engine.FrameTime * timeScale;
-            s_Unscaled += unscaledDeltaTime;
             s_Time += deltaTime;
         }
 
         internal static void Reset()
         {
-            s_Time = s_Unscaled = 0;
+            s_Time = 0;
             deltaTime = unscaledDeltaTime = 0;
             timeScale = 1f;
         }
@@ -53,7 +51,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 
         public static void LogError(object message)
         {
@@ -201,7 +198,6 @@ namespace UnityEngine
     {
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * t; }
-        public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
