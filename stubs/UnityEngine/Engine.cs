@@ -273,8 +273,7 @@ namespace UnityEngine
             if (method == null) return;
             try
             {
-                object result = method.Invoke(target, method.GetParameters().Length == 1 ? new[] { argument } : null);
-                if (result is IEnumerator routine && target.gameObject.activeInHierarchy) target.StartCoroutine(routine);
+                method.Invoke(target, method.GetParameters().Length == 1 ? new[] { argument } : null);
             }
             catch (TargetInvocationException e)
             {
