@@ -80,17 +80,20 @@ namespace UnityEngine
             frame++;
             Time.Advance();
             UpdateContacts();
-            foreach (MonoBehaviour b in behaviours.ToArray())
+            // Behaviours added during this frame get no Start or Update before the next one, and their
+            // coroutines already ran to their first yield, so one snapshot serves the three phases.
+            MonoBehaviour[] snapshot = behaviours.ToArray();
+            foreach (MonoBehaviour b in snapshot)
             {
                 if (b.destroyed || b.started || !b.enabled || !b.gameObject.activeInHierarchy) continue;
                 b.started = true;
                 Call(b, "Start", null);
             }
-            foreach (MonoBehaviour b in behaviours.ToArray())
+            foreach (MonoBehaviour b in snapshot)
             {
                 if (!b.destroyed && b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update", null);
             }
-            foreach (MonoBehaviour b in behaviours.ToArray())
+            foreach (MonoBehaviour b in snapshot)
             {
                 foreach (Coroutine c in b.coroutines.ToArray())
                 {
@@ -327,14 +330,7 @@ namespace UnityEngine
             copy.wasActive = false;
             map[source] = copy;
             map[source.transform] = copy.transform;
-            foreach (Component c in source.components.Skip(1))
-            {
-                Component added = (Component)Activator.CreateInstance(c.GetType(), true);
-                added.m_GameObject = copy;
-                copy.components.Add(added);
-                if (added is MonoBehaviour b) Engine.behaviours.Add(b);
-                map[c] = added;
-            }
+            foreach (Component c in source.components.Skip(1)) map[c] = copy.Attach(c.GetType());
             foreach (Transform child in source.transform.children)
             {
                 GameObject childCopy = CopyTree(child.gameObject, map);

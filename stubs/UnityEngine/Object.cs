@@ -89,14 +89,18 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            Component component = Attach(type);
+            if (component is MonoBehaviour behaviour && activeInHierarchy) Engine.Wake(behaviour);
+            return component;
+        }
+
+        /// <summary>Makes the component and registers it, sending no message.</summary>
+        internal Component Attach(Type type)
+        {
             Component component = (Component)Activator.CreateInstance(type, true);
             component.m_GameObject = this;
             components.Add(component);
-            if (component is MonoBehaviour behaviour)
-            {
-                Engine.behaviours.Add(behaviour);
-                if (activeInHierarchy) Engine.Wake(behaviour);
-            }
+            if (component is MonoBehaviour behaviour) Engine.behaviours.Add(behaviour);
             return component;
         }
 
