@@ -55,6 +55,18 @@ public static class Host
                 }
                 Engine.Step();
                 return null;
+            case "resize":
+                if (words.Length < 3 || !int.TryParse(argument, out int width) || !int.TryParse(words[2], out int height) || width <= 0 || height <= 0)
+                    return "resize needs a width and a height: resize 1280 720";
+                Screen.SetResolution(width, height, Screen.fullScreen);
+                Engine.Step();
+                return null;
+            case "signin":
+                if (argument == string.Empty) return "signin needs a name: signin Ann";
+                SignedInWindow window = Build.Add<SignedInWindow>(Build.Root("SignedInWindow"));
+                Build.Activate();
+                window.Init(new GameJolt.API.Objects.User(argument, string.Empty));
+                return Build.Get<TextMeshProUGUI>(window, "m_NameLbl").text;
             case "state":
                 return null;
             default:
@@ -69,9 +81,10 @@ public static class Host
         GameObject keyLabel = Engine.Find("m_KeyLabel");
         string prompt = keyLabel == null ? string.Empty : keyLabel.GetComponent<TextMeshProUGUI>().text;
         return string.Format(CultureInfo.InvariantCulture,
-            "[{0}] level {1} | progress {2} | games {3}/{4} | total {5} | paused {6} | game over {7} | boss {8} | music {9} | key {10}",
+            "[{0}] level {1} | progress {2} | games {3}/{4} | total {5} | paused {6} | game over {7} | boss {8} | music {9} | key {10} | screen {11}x{12} {13}",
             Engine.SceneName, game.currentLevel, game.currentProgress, game.gamesCollected, game.gamesNeeded,
             game.totalGamesCollected, game.isPaused, game.isGameOver, game.IsBossModeActive,
-            audio.isMusicPlaying ? audio.currentMusicClip : "-", prompt == string.Empty ? "-" : prompt);
+            audio.isMusicPlaying ? audio.currentMusicClip : "-", prompt == string.Empty ? "-" : prompt,
+            Screen.width, Screen.height, Screen.fullScreen ? "full" : "windowed");
     }
 }

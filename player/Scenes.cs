@@ -66,7 +66,7 @@ public static class Scenes
         GameObject options = ButtonObject(menu, "m_OptionsButton");
         GameObject credits = ButtonObject(menu, "m_CreditsButton");
         GameObject quit = ButtonObject(menu, "m_QuitButton");
-        Image flicker = Add<Image>(Child(menu, "m_LightFlicker"));
+        Image flicker = Add<Image>(Child(menu, "m_LightFlicker"), ("color", new Color(1f, 1f, 1f, 0f)));
         Add<MainMenuModal>(menu, ("m_PlayButton", play.GetComponent<Button>()),
             ("m_OptionsButton", options.GetComponent<Button>()), ("m_OptionsCustomButton", options.GetComponent<CustomButton>()),
             ("m_CreditsButton", credits.GetComponent<Button>()), ("m_CreditsCustomButton", credits.GetComponent<CustomButton>()),
@@ -79,7 +79,7 @@ public static class Scenes
 
     private static void MainGame()
     {
-        MainCamera(-17, titleScreen: false);
+        MainCamera(-17, titleScreen: false).fieldOfView = 40f;
 
         Add<LightingController>(Root("Lighting"), ("m_BossColor", Color.red));
 
@@ -132,19 +132,22 @@ public static class Scenes
         gameOver.SetActive(false);
         GameObject progress = Child(canvas, "ProgressSlider");
         Add<Slider>(progress, ("maxValue", 100f));
-        Add<UIController>(canvas, ("PauseModal", pause.GetComponent<PauseModal>()), ("GameOverMoadel", gameOver.transform),
+        UIController hud = Add<UIController>(canvas, ("PauseModal", pause.GetComponent<PauseModal>()), ("GameOverMoadel", gameOver.transform),
             ("ProgressSlider", progress.GetComponent<Slider>()));
+        Get<Image>(hud, "ProgressBorderEffectPositive").gameObject.SetActive(false);
+        Get<Image>(hud, "ProgressBorderEffectNegative").gameObject.SetActive(false);
         Add<KeySpamController>(Child(canvas, "KeySpam"));
         Add<UIWorldPositionController>(Child(canvas, "WorldLabel"), ("m_WorldPosition", player.transform));
         Activate();
     }
 
-    private static void MainCamera(float z, bool titleScreen)
+    private static Camera MainCamera(float z, bool titleScreen)
     {
         GameObject camera = Root("Main Camera", 0, 0, z);
         camera.tag = "MainCamera";
-        Add<Camera>(camera);
+        Camera view = Add<Camera>(camera);
         Add<CameraController>(camera, ("m_IsTitleScreen", titleScreen));
+        return view;
     }
 
     /// <summary>A marker that a panel slides to or from.</summary>

@@ -100,16 +100,11 @@ public class MenuTests : GameTest
     [Fact]
     public void AResizeKeepsTheChangedWidthFirstElseTheChangedHeight()
     {
-        Type("wait 0.1");
-        Screen.SetResolution(1280, 1280, false);
-        Type("wait 0.02");
+        Type("wait 7", "click m_WindowedToggle", "wait 0.1", "resize 1280 1280", "wait 0.1");
         Assert.Equal((1280, 720), (Screen.width, Screen.height));
-        Type("wait 0.02");
-        Screen.SetResolution(1280, 900, false);
-        Type("wait 0.02");
+        Type("resize 1280 900", "wait 0.1");
         Assert.Equal((1600, 900), (Screen.width, Screen.height));
-        Screen.SetResolution(1000, 1000, true);
-        Type("wait 0.1");
+        Type("click m_WindowedToggle", "resize 1000 1000", "wait 0.1");
         Assert.Equal((1000, 1000), (Screen.width, Screen.height));
     }
 

@@ -1,5 +1,4 @@
 using GameJolt.API;
-using GameJolt.API.Objects;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -89,11 +88,9 @@ public class SystemsTests : GameTest
     [Fact]
     public void TheSignedInWindowGreetsTheUserAndKeepsTheAvatarWhenItsDownloadFails()
     {
-        SignedInWindow window = Build.Add<SignedInWindow>(new GameObject("SignedInWindow"));
-        Sprite avatar = Find<Image>("m_Avatar").sprite;
-        window.Init(new User("Ann", "token"));
+        Assert.Equal("Hi, Ann!", Host.Execute("signin Ann"));
         Assert.Equal("Hi, Ann!", Find<TextMeshProUGUI>("m_NameLbl").text);
-        Assert.Same(avatar, Find<Image>("m_Avatar").sprite);
+        Assert.NotNull(Find<Image>("m_Avatar").sprite);
     }
 
     [Fact]

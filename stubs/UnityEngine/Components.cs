@@ -14,7 +14,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 40f;
+        public float fieldOfView = 60f;
 
         /// <summary>The enabled camera tagged MainCamera on an active object.</summary>
         public static Camera main
