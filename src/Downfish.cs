@@ -87,6 +87,8 @@ public class Downfish : AbstractEnemy
 	public override void OnHit()
 	{
 		base.OnHit();
+		// Off at once: a second spray during the 2.5s fade-out must not count the fish again.
+		collider.enabled = false;
 
 		m_CanAttack = false;
 		// A new iterator is passed here, so the running loop is stopped by m_CanAttack = false

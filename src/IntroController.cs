@@ -151,12 +151,12 @@ public class IntroController : AbstractController
 				{
 					AudioManager.Instance.PlayDialogue( "IntroVoice_03", 0.25f);
 
-					// Taken while voice 3 is playing and used for both voice 4's delay and the
-					// monster's fade, so the monster appears about one second before voice 3 ends.
-					delayDialogue = AudioManager.Instance.DialogueLength - 1.0f;
-
 					m_MeltanorWithGame.DOFade( 1.0f, 1.0f).SetDelay( 0.25f).OnComplete(()=>
 					{
+						// Taken one second into voice 3, once it is on the dialogue source, and used for
+						// both voice 4's delay and the monster's fade, so both start as voice 3 ends.
+						delayDialogue = AudioManager.Instance.DialogueLength - 1.0f;
+
 						AudioManager.Instance.PlayDialogue( "IntroVoice_04", delayDialogue);
 
 						m_Monster.DOFade( 1.0f, 1.0f).SetDelay( delayDialogue).OnComplete(()=>

@@ -8,6 +8,9 @@ public class IntroTests : GameTest
     [Fact]
     public void TheVoicedIntroPlaysItsSixPartsThenTheCameraDropsAndPlayBegins()
     {
+        float[] lengths = { 2f, 3f, 4f, 5f, 3.5f, 2.5f };
+        for (int i = 0; i < 6; i++)
+            Engine.AddResource("IntroVoice_0" + (i + 1), AudioClip.Create("IntroVoice_0" + (i + 1), (int)(lengths[i] * 44100), 1, 44100, false));
         Type("wait 7", "click m_PlayButton", "wait 1.5");
         Assert.Equal("MainGame", Engine.SceneName);
         Dictionary<string, float> starts = new Dictionary<string, float>();
@@ -16,9 +19,10 @@ public class IntroTests : GameTest
             foreach (string voice in Engine.Sounds.Where(s => s.StartsWith("IntroVoice_") && !starts.ContainsKey(s)).ToList())
                 starts[voice] = Time.time;
             return Game.IntroComplete;
-        });
+        }, 60f);
         Assert.Equal(new[] { "IntroVoice_01", "IntroVoice_02", "IntroVoice_03", "IntroVoice_04", "IntroVoice_05", "IntroVoice_06" }, starts.Keys);
-        Assert.InRange(starts["IntroVoice_02"] - starts["IntroVoice_01"], 1.9f, 2.2f);
+        Assert.InRange(starts["IntroVoice_02"] - starts["IntroVoice_01"], 2.9f, 3.2f);
+        Assert.InRange(starts["IntroVoice_04"] - starts["IntroVoice_03"], 3.9f, 4.2f);
         Assert.Equal(0, Game.currentLevel);
         Type("wait 2.1");
         Assert.InRange(Camera.main.transform.position.y, -3.6f, -2.4f);

@@ -94,8 +94,10 @@ public class PlayTests : GameTest
 
         FinishLevel();
         Until(() => Hittable("Downfish"));
-        Type("key W", "wait 0.4", "key D", "wait 0.4", "key A", "wait 0.1");
-        Assert.Equal(1, Game.DownfishCount);
+        Type("key W", "wait 0.4", "key D", "wait 0.4", "key A", "wait 0.4");
+        int distractions = Game.DistractionCount;
+        Type("key A", "wait 0.1");
+        Assert.Equal((1, distractions), (Game.DownfishCount, Game.DistractionCount));
     }
 
     [Fact]
