@@ -51,11 +51,9 @@ public class IntroTests : GameTest
         Assert.NotNull(Engine.Find("m_GameBoxIntro"));
         Type("click CloseButton", "wait 1", "click Collectable");
 
-        PlayerController player = Game.PlayerController;
-        (int level, string modal, bool punch, bool spray, bool swat)[] steps =
+        (int level, string modal, string arms)[] steps =
         {
-            (2, "m_IdeaFairyIntro", false, false, true), (3, "m_ElGlitchIntro", true, false, false),
-            (4, "m_DownfishIntro", false, true, false), (5, "m_CreepIntro", true, true, true),
+            (2, "m_IdeaFairyIntro", "FlySwatterWhoosh"), (3, "m_ElGlitchIntro", "Woosh"), (4, "m_DownfishIntro", "Steam Hit"), (5, "m_CreepIntro", null),
         };
         foreach (var step in steps)
         {
@@ -63,10 +61,19 @@ public class IntroTests : GameTest
             Assert.NotNull(Engine.Find(step.modal));
             Assert.False(Game.TutorialComplete);
             Type("click CloseButton", "wait 0.6");
-            Assert.Equal((step.punch, step.spray, step.swat),
-                (Build.Get<bool>(player, "m_CanPunch"), Build.Get<bool>(player, "m_CanSpray"), Build.Get<bool>(player, "m_CanSwat")));
+            // The boss takes every key as a mash, so the arms that its modal opens are tried on level 6.
+            if (step.arms != null) Assert.Equal(step.arms, ArmsThatSwing());
             FinishLevel();
         }
+        Assert.Equal("Woosh Steam Hit FlySwatterWhoosh", ArmsThatSwing());
         Assert.True(Game.TutorialComplete);
+    }
+
+    /// <summary>Presses the punch, spray and swat keys and names the arm sounds that played.</summary>
+    private static string ArmsThatSwing()
+    {
+        int from = Engine.Sounds.Count;
+        Type("key D", "wait 0.4", "key A", "wait 0.4", "key W", "wait 0.4");
+        return string.Join(" ", Engine.Sounds.Skip(from).Where(s => s == "Woosh" || s == "Steam Hit" || s == "FlySwatterWhoosh"));
     }
 }

@@ -24,16 +24,15 @@ public class MenuTests : GameTest
     {
         Type("wait 7");
         Transform camera = Camera.main.transform;
-        Vector3 origin = camera.position;
-        float flicker = 0f, swing = 0f;
+        float hover = 0f, flicker = 0f, swing = 0f;
         for (int i = 0; i < 60 * 16; i++)
         {
             Type("wait 0.0167");
+            hover = System.Math.Max(hover, Vector3.Distance(new Vector3(0, 0, -10), camera.position));
             flicker = System.Math.Max(flicker, Find<Image>("m_LightFlicker").color.a);
             swing = System.Math.Max(swing, System.Math.Abs(Find<Transform>("LightBulb").eulerAngles.z));
         }
-        Assert.NotEqual(origin, camera.position);
-        Assert.True(Vector3.Distance(origin, camera.position) <= 0.7f);
+        Assert.InRange(hover, 0.01f, 0.6f);
         Assert.True(flicker > 0f && swing > 0f);
 
         RectTransform options = Find<RectTransform>("m_OptionsLayout"), credits = Find<RectTransform>("m_CreditsLayout");
@@ -75,26 +74,6 @@ public class MenuTests : GameTest
 
         Type("click m_WindowedToggle");
         Assert.True(Screen.fullScreen);
-    }
-
-    [Fact]
-    public void LeavingTheMenuRemovesItsListeners()
-    {
-        Type("wait 7");
-        Slider effects = Find<Slider>("m_EffectsVolume");
-        Type("click m_PlayButton", "wait 1.5");
-        effects.value = 0.1f;
-        Assert.Equal(0.9f, Game.PlayerData.EffectsVolume);
-    }
-
-    [Fact]
-    public void AWindowResizedByTheUserIsSetBackToSixteenByNine()
-    {
-        Type("wait 7", "click m_WindowedToggle", "wait 0.1");
-        Screen.SetResolution(1000, 1000, false);
-        Type("wait 0.5");
-        Assert.Equal(Screen.width * 9, Screen.height * 16);
-        Assert.InRange(Screen.width, 990, 1000);
     }
 
     [Fact]

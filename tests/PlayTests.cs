@@ -86,7 +86,9 @@ public class PlayTests : GameTest
         Type("key S");
         Assert.True(Game.currentProgress <= progress);
         Until(() => Hittable("ElGlitch"));
-        Type("key W", "wait 0.4", "key A", "wait 0.4", "key D", "wait 0.4");
+        Type("key W", "wait 0.4", "key A", "wait 0.4");
+        Assert.Equal(0, Game.ElGlitchCount);
+        Type("key D", "wait 0.4");
         Assert.Equal(1, Game.ElGlitchCount);
         progress = Game.currentProgress;
         Type("key S");
@@ -94,7 +96,9 @@ public class PlayTests : GameTest
 
         FinishLevel();
         Until(() => Hittable("Downfish"));
-        Type("key W", "wait 0.4", "key D", "wait 0.4", "key A", "wait 0.4");
+        Type("key W", "wait 0.4", "key D", "wait 0.4");
+        Assert.Equal(0, Game.DownfishCount);
+        Type("key A", "wait 0.4");
         int distractions = Game.DistractionCount;
         Type("key A", "wait 0.1");
         Assert.Equal((1, distractions), (Game.DownfishCount, Game.DistractionCount));

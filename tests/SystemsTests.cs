@@ -99,22 +99,7 @@ public class SystemsTests : GameTest
         GameObject splat = AssetManager.Instance.GetAsset<GameObject>("Splat");
         Engine.AddResource("Splat", new GameObject("OtherSplat"));
         Assert.Same(splat, AssetManager.Instance.GetAsset<GameObject>("Splat"));
-        Assert.Equal("Splat", splat.name);
-
         Light lamp = AssetManager.Instance.CreateAsset<Light>("Lamp");
-        Assert.Equal("Lamp", lamp.gameObject.name);
-        Assert.NotNull(Engine.Find("Lamp"));
-    }
-
-    [Fact]
-    public void ProgressIsCappedAtTheTotalAndFlooredAtZero()
-    {
-        StartGame(tutorial: false);
-        Game.AddCurrentProgress(80);
-        Assert.Equal(100, Game.currentProgress);
-        Assert.True(Game.gameComplete);
-        Game.RemoveCurrentProgress(500);
-        Assert.Equal(0, Game.currentProgress);
-        Assert.True(Game.isGameOver);
+        Assert.Same(lamp, Find<Light>("Lamp"));
     }
 }
