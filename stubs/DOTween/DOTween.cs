@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, OutQuad, InBack, OutBack, OutBounce, OutElastic }
+    public enum Ease { Linear, InSine, OutSine, InOutSine, OutQuad, InBack, OutBack, OutBounce, OutElastic }
 
     public enum LoopType { Restart, Yoyo }
 
@@ -28,7 +28,6 @@ namespace DG.Tweening
         internal int loops = 1, loopsDone;
         internal LoopType loopType;
         internal bool unscaled, started, killed;
-        internal Ease ease = Ease.Linear;
         internal TweenCallback onUpdate, onComplete;
         internal Func<Action<float>> begin;
         private Action<float> m_Apply;
@@ -143,8 +142,7 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
-        public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { t.ease = ease; return t; }
+        public static T SetEase<T>(this T t, Ease ease, float overshoot = 0f) where T : Tween { return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }

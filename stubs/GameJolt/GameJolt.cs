@@ -1,6 +1,6 @@
 // Stand-in for the GameJolt API and its UI (namespaces GameJolt.API, GameJolt.API.Objects, GameJolt.UI):
 // a sign-in and trophy service that is not rebuilt here. Nobody signs in; the UI logs what it would show,
-// trophies unlocked are logged and kept, and no avatar can be downloaded. Only the members that src/ calls.
+// a trophy unlocked is logged and kept once, and no avatar can be downloaded. Only the members that src/ calls.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,8 +38,10 @@ namespace GameJolt.API
     {
         public static List<int> Unlocked { get; } = new List<int>();
 
+        /// <summary>As the service does, a trophy is unlocked once: a repeated id is ignored.</summary>
         public static void Unlock(int id)
         {
+            if (Unlocked.Contains(id)) return;
             Unlocked.Add(id);
             Debug.Log("[GameJolt] Trophy unlocked: " + id);
         }

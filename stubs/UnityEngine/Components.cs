@@ -129,12 +129,11 @@ namespace UnityEngine
     {
         [NonSerialized] private bool m_Emitting = true;
 
-        public bool isPlaying { get; private set; }
         public EmissionModule emission { get { return new EmissionModule(this); } }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Simulate(float t, bool withChildren, bool restart) { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
+        public void Simulate(float t, bool withChildren, bool restart) { }
 
         public struct EmissionModule
         {

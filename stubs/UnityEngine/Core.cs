@@ -164,7 +164,7 @@ namespace UnityEngine
         static Screen() { Reset(); }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {
