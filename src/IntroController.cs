@@ -69,6 +69,7 @@ public class IntroController : AbstractController
 		m_MeltanorWithGame.DOKill();
 		m_Monster.DOKill();
 		m_SkipButtonLabel.DOKill();
+		DOTween.Kill( this);
 
 		float a = m_SkipButtonLabel.alpha;
 		// The label alpha is tweened through a local copy because it is set by hand in OnUpdate;
@@ -165,6 +166,7 @@ public class IntroController : AbstractController
 							// s played gives 3.5 s.
 							delayDialogue = AudioManager.Instance.DialogueLength - AudioManager.Instance.DialogueTime;
 														
+							// Kept under this intro's id, so a skip while it waits cancels it.
 							DOTweenUtil.DelayAction( delayDialogue, ()=> {
 								m_SkipButton.interactable = false;
 								m_SkipButtonLabel.DOKill();
@@ -197,7 +199,7 @@ public class IntroController : AbstractController
 										});
 									});
 								});
-							});
+							}).SetId( this);
 						});
 					});
 				});

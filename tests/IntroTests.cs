@@ -8,9 +8,7 @@ public class IntroTests : GameTest
     [Fact]
     public void TheVoicedIntroPlaysItsSixPartsThenTheCameraDropsAndPlayBegins()
     {
-        float[] lengths = { 2f, 3f, 4f, 5f, 3.5f, 2.5f };
-        for (int i = 0; i < 6; i++)
-            Engine.AddResource("IntroVoice_0" + (i + 1), AudioClip.Create("IntroVoice_0" + (i + 1), (int)(lengths[i] * 44100), 1, 44100, false));
+        LongerVoices();
         Type("wait 7", "click m_PlayButton", "wait 1.5");
         Assert.Equal("MainGame", Engine.SceneName);
         Dictionary<string, float> starts = new Dictionary<string, float>();
@@ -39,6 +37,25 @@ public class IntroTests : GameTest
         Assert.Null(Engine.Find("Intro"));
         Type("wait 2.1");
         Assert.Equal(1, Game.currentLevel);
+
+        // A skip while the outro waits out voice 4 ends the intro once, with no later voice.
+        Restart();
+        LongerVoices();
+        Type("wait 7", "click m_PlayButton");
+        Until(() => Engine.Sounds.Contains("IntroVoice_04"));
+        Type("wait 4.5", "click m_SkipButton", "wait 1.1");
+        Assert.True(Game.IntroComplete);
+        Type("wait 8");
+        Assert.DoesNotContain("IntroVoice_05", Engine.Sounds);
+        Assert.Equal((1, 50), (Game.currentLevel, Game.currentProgress));
+    }
+
+    /// <summary>Voices of 2, 3, 4, 5, 3.5 and 2.5 s in place of the player's 1 s ones.</summary>
+    private static void LongerVoices()
+    {
+        float[] lengths = { 2f, 3f, 4f, 5f, 3.5f, 2.5f };
+        for (int i = 0; i < 6; i++)
+            Engine.AddResource("IntroVoice_0" + (i + 1), AudioClip.Create("IntroVoice_0" + (i + 1), (int)(lengths[i] * 44100), 1, 44100, false));
     }
 
     [Fact]
