@@ -141,7 +141,7 @@ public class AudioManager : USingleton<AudioManager>
     }
 
     /// <summary>
-    /// randomizePitch is not read; the chosen clip always gets a random pitch.
+    /// Plays one of the clips, at a random pitch when randomizePitch is set.
     /// </summary>
     public void PlayRandomSound(bool randomizePitch, params string[] clips)
     {
@@ -149,7 +149,14 @@ public class AudioManager : USingleton<AudioManager>
         // array throws.
         int rand = Random.Range(0, clips.Length);
 
-        PlaySoundRandomPitch(clips[rand]);
+        if (randomizePitch)
+        {
+            PlaySoundRandomPitch(clips[rand]);
+        }
+        else
+        {
+            PlaySound(clips[rand]);
+        }
     }
 
     public void PlayMusic (string clip, bool loop = true)

@@ -96,9 +96,8 @@ public class CustomButton : MonoBehaviour {
 		isActive = _value;
 
 		if (isActive) {
-			// The size is added to the current value rather than set, so it grows by 1 on top of
-			// whatever it already was.
-			ButtonLabel.fontSize += m_HoverFontSize;
+			// Set from the normal size, so a hovered label or a second call doesn't grow it further.
+			ButtonLabel.fontSize = m_NormalFontSize + m_HoverFontSize;
 			ButtonLabel.color = HoverColor;
 		} else {
 			ButtonLabel.fontSize = m_NormalFontSize;

@@ -51,6 +51,10 @@ public class LightingController : MonoBehaviour
 		m_SpotLight.DOKill();
 		m_DirectionalLight.DOKill();
 		DOTween.Kill( m_FieldOfViewDOTweenID);
+		// The killed burst never completes, so it ends here; the next one starts once enabled
+		// again and sets the intensities back.
+		m_IsFlicking = false;
+		m_FlickerCount = 0;
 	}
 
 	void Update()

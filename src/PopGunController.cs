@@ -67,12 +67,11 @@ public class PopGunController : UMonoBehaviour
 
     private void ShootPopGun()
     {
-        // The cork is created once and reused on later shots, so the shoot sound only plays for
-        // the first instance.
+        AudioManager.Instance.PlaySound(SFXType.PopGunShoot.ToString());
+
+        // The cork is created once and reused on later shots.
         if (m_Cork == null)
         {
-            AudioManager.Instance.PlaySound(SFXType.PopGunShoot.ToString());
-
             GameObject corkObj = Instantiate(AssetManager.Instance.GetAsset<GameObject>(SpriteType.PopGunCork.ToString()));
             m_Cork = corkObj.transform;
         }
