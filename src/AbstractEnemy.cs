@@ -52,12 +52,12 @@ public abstract class AbstractEnemy : UMonoBehaviour
 	{
 		m_CanAttack = false;
 		EnemyCount--;
-		USingleton<GameManager>.Instance.DistractionCount++;
+		GameManager.Instance.DistractionCount++;
 
-		USingleton<AchievementManager>.Instance.CheckDistractionStatus(USingleton<GameManager>.Instance.DistractionCount);
+		AchievementManager.Instance.CheckDistractionStatus(GameManager.Instance.DistractionCount);
 
-		if (USingleton<GameManager>.Instance.PlayerData.IsTutorialActive && !USingleton<GameManager>.Instance.TutorialComplete)
-			USingleton<UIManager>.Instance.KeySpamController.DisableKey();
+		if (GameManager.Instance.PlayerData.IsTutorialActive && !GameManager.Instance.TutorialComplete)
+			UIManager.Instance.KeySpamController.DisableKey();
 	}
 
 	/// <summary>

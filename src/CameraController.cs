@@ -18,7 +18,7 @@ public class CameraController : UMonoBehaviour
 
     public void OnEnable()
     {
-        USingleton<GameManager>.Instance.CameraController = this;
+        GameManager.Instance.CameraController = this;
         rotation = Quaternion.identity;
 
         if (m_IsTitleScreen)
@@ -46,13 +46,13 @@ public class CameraController : UMonoBehaviour
 
             // The tutorial opens only while the player's tutorial is active and not finished;
             // otherwise controls are enabled at once.
-            if (USingleton<GameManager>.Instance.PlayerData.IsTutorialActive && !USingleton<GameManager>.Instance.TutorialComplete)
+            if (GameManager.Instance.PlayerData.IsTutorialActive && !GameManager.Instance.TutorialComplete)
             {
-                if (!USingleton<GameManager>.Instance.IntroComplete)
+                if (!GameManager.Instance.IntroComplete)
                 {
                     // With no intro played, the tutorial opens at once.
-                    USingleton<GameManager>.Instance.TutorialController = USingleton<UIManager>.Instance.Show<TutorialController>("Tutorial");
-                    USingleton<GameManager>.Instance.TutorialController.PlayTutorial();
+                    GameManager.Instance.TutorialController = UIManager.Instance.Show<TutorialController>("Tutorial");
+                    GameManager.Instance.TutorialController.PlayTutorial();
                 }
                 else
                 {
@@ -63,21 +63,21 @@ public class CameraController : UMonoBehaviour
             }
             else
             {
-                USingleton<UIManager>.Instance.ActivePrompt = false;
-                USingleton<UIManager>.Instance.UIController.EnableProgressBar();
-                USingleton<GameManager>.Instance.PlayerController.ActivateControls(true, true, true);
+                UIManager.Instance.ActivePrompt = false;
+                UIManager.Instance.UIController.EnableProgressBar();
+                GameManager.Instance.PlayerController.ActivateControls(true, true, true);
             }
 
-            USingleton<GameManager>.Instance.AddCurrentProgress(50);
-            USingleton<GameManager>.Instance.StartGame();
+            GameManager.Instance.AddCurrentProgress(50);
+            GameManager.Instance.StartGame();
         }); 
     }
 
     private IEnumerator DelayTutorial()
     {
         yield return new WaitForSeconds(4f);
-        USingleton<GameManager>.Instance.TutorialController = USingleton<UIManager>.Instance.Show<TutorialController>("Tutorial");
-        USingleton<GameManager>.Instance.TutorialController.PlayTutorial();
+        GameManager.Instance.TutorialController = UIManager.Instance.Show<TutorialController>("Tutorial");
+        GameManager.Instance.TutorialController.PlayTutorial();
     }
 
     public void Update()

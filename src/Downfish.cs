@@ -25,25 +25,25 @@ public class Downfish : AbstractEnemy
 		EnemyCount++;
 
 		AudioSource audioSource = gameObject.AddComponent<AudioSource>();
-		audioSource.clip = USingleton<AssetManager>.Instance.GetAsset<AudioClip>("DownfishSound");
+		audioSource.clip = AssetManager.Instance.GetAsset<AudioClip>("DownfishSound");
 		audioSource.loop = false;
-		audioSource.volume = USingleton<AudioManager>.Instance.GetEffectVolume;
+		audioSource.volume = AudioManager.Instance.GetEffectVolume;
 		audioSource.Play();
 
-		m_Manipulator = PlaygroundC.ManipulatorObject(m_MotivationAbsorber, USingleton<GameManager>.Instance.PlayerController.MotivationParticlesDownFish);
+		m_Manipulator = PlaygroundC.ManipulatorObject(m_MotivationAbsorber, GameManager.Instance.PlayerController.MotivationParticlesDownFish);
 		m_Manipulator.size = 30;
 		m_Manipulator.strength = 15;
-		USingleton<GameManager>.Instance.PlayerController.MotivationAbsorberDownfish.enabled = false;
-		USingleton<GameManager>.Instance.PlayerController.MotivationParticlesDownFish.Emit(true);
+		GameManager.Instance.PlayerController.MotivationAbsorberDownfish.enabled = false;
+		GameManager.Instance.PlayerController.MotivationParticlesDownFish.Emit(true);
 
-		if (!USingleton<GameManager>.Instance.PlayerController.BuzzAudioSource.isPlaying)
+		if (!GameManager.Instance.PlayerController.BuzzAudioSource.isPlaying)
 		{
-			USingleton<GameManager>.Instance.PlayerController.BuzzAudioSource.volume = USingleton<AudioManager>.Instance.GetEffectVolume;
-			USingleton<GameManager>.Instance.PlayerController.BuzzAudioSource.Play();
+			GameManager.Instance.PlayerController.BuzzAudioSource.volume = AudioManager.Instance.GetEffectVolume;
+			GameManager.Instance.PlayerController.BuzzAudioSource.Play();
 		}
 
-		if (USingleton<GameManager>.Instance.PlayerData.IsTutorialActive && !USingleton<GameManager>.Instance.TutorialComplete)
-			USingleton<UIManager>.Instance.KeySpamController.EnableKey(KeyBindings.SPRAY.ToString(), 0.2f);
+		if (GameManager.Instance.PlayerData.IsTutorialActive && !GameManager.Instance.TutorialComplete)
+			UIManager.Instance.KeySpamController.EnableKey(KeyBindings.SPRAY.ToString(), 0.2f);
 
 		// Destruction waits for the fade-out in OnHit.
 		m_DelayDestroy = true;
@@ -64,7 +64,7 @@ public class Downfish : AbstractEnemy
 
 	public override IEnumerator OnAttack()
 	{
-		while (!USingleton<GameManager>.Instance.isGameOver)
+		while (!GameManager.Instance.isGameOver)
 		{
 			if (m_CanAttack)
 			{
@@ -73,10 +73,10 @@ public class Downfish : AbstractEnemy
 				 yield return new WaitForSeconds(ANIM_IN_SPEED);
 				 if (!m_CanAttack) yield break;
 
-				USingleton<UIManager>.Instance.UIController.NegativeEffect();
+				UIManager.Instance.UIController.NegativeEffect();
 				// One attack about every 1s: 0.5s wind-up, damage, 0.5s cooldown.
-				USingleton<GameManager>.Instance.RemoveCurrentProgress(10);
-				USingleton<UIManager>.Instance.UIController.AddBloodSplatter(0.15f);
+				GameManager.Instance.RemoveCurrentProgress(10);
+				UIManager.Instance.UIController.AddBloodSplatter(0.15f);
 				 yield return new WaitForSeconds(ANIM_IN_SPEED);
 			}
 
@@ -96,21 +96,21 @@ public class Downfish : AbstractEnemy
 		StopCoroutine(OnAttack());
 		Camera.main.DOShakePosition(1, 0.25f);
 
-		USingleton<GameManager>.Instance.PlayerController.MotivationParticlesDownFish.manipulators.Remove(m_Manipulator);
+		GameManager.Instance.PlayerController.MotivationParticlesDownFish.manipulators.Remove(m_Manipulator);
 
 		// Buzz sound is paused only when the last enemy is gone.
 		if (EnemyCount <= 0)
 		{
 			EnemyCount = 0;
-			USingleton<GameManager>.Instance.PlayerController.BuzzAudioSource.Pause();
+			GameManager.Instance.PlayerController.BuzzAudioSource.Pause();
 		}
 
-		USingleton<GameManager>.Instance.PlayerController.MotivationAbsorberDownfish.enabled = true;
-		USingleton<GameManager>.Instance.PlayerController.MotivationParticlesDownFish.Emit(false);
+		GameManager.Instance.PlayerController.MotivationAbsorberDownfish.enabled = true;
+		GameManager.Instance.PlayerController.MotivationParticlesDownFish.Emit(false);
 
-		USingleton<GameManager>.Instance.DownfishCount++;
+		GameManager.Instance.DownfishCount++;
 
-		USingleton<AchievementManager>.Instance.CheckDownfishStatus(USingleton<GameManager>.Instance.DownfishCount);
+		AchievementManager.Instance.CheckDownfishStatus(GameManager.Instance.DownfishCount);
 
 		m_Sprite.transform.DOLocalMoveX(-3f, ANIM_IN_SPEED * 5).SetEase(Ease.OutSine);
 		// The 2.5s fade-out ends in DestroySelf, which asks the spawner for the next enemy.

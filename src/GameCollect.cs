@@ -9,9 +9,9 @@ public class GameCollect : UMonoBehaviour
     private void OnMouseDown()
     {
         // Taps do nothing while a prompt is active.
-        if (!USingleton<UIManager>.Instance.ActivePrompt)
+        if (!UIManager.Instance.ActivePrompt)
         {
-            USingleton<AudioManager>.Instance.PlaySound("fart-2", 0f, 1f);
+            AudioManager.Instance.PlaySound("fart-2", 0f, 1f);
             // Handled by parent objects that implement OnCollected.
             SendMessageUpwards("OnCollected");
         }

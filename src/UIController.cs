@@ -39,8 +39,8 @@ public class UIController : UMonoBehaviour
 
 	public void Awake()
 	{
-		USingleton<UIManager>.Instance.UIController = this;
-		USingleton<UIManager>.Instance.SetAnchor(transform);
+		UIManager.Instance.UIController = this;
+		UIManager.Instance.SetAnchor(transform);
 
 		// Both HUD groups start hidden and are faded in later by EnableProgressBar or EnableGames.
 		ProgressCanvasGroup.alpha = 0;
@@ -49,28 +49,28 @@ public class UIController : UMonoBehaviour
 		// Splatter starts fully transparent; CheckBloodSplatterRotation only re-randomises the
 		// flip while alpha is exactly 0.
 		BloodSplatter.color = new Color(BloodSplatter.color.r, BloodSplatter.color.g, BloodSplatter.color.b, 0);
-		USingleton<UIManager>.Instance.Blocker = Blocker;
-		USingleton<UIManager>.Instance.GameOverBlocker = GameOverBlocker;
+		UIManager.Instance.Blocker = Blocker;
+		UIManager.Instance.GameOverBlocker = GameOverBlocker;
 
-		USingleton<AudioManager>.Instance.CurrentGameMusic = "GamePlayMusic";
-		USingleton<AudioManager>.Instance.PlayMusic(USingleton<AudioManager>.Instance.CurrentGameMusic, true);
+		AudioManager.Instance.CurrentGameMusic = "GamePlayMusic";
+		AudioManager.Instance.PlayMusic(AudioManager.Instance.CurrentGameMusic, true);
 
 		// The camera controller is looked up only if nothing has assigned one yet.
-		if (USingleton<GameManager>.Instance.CameraController == null)
-			USingleton<GameManager>.Instance.CameraController = Camera.main.GetComponent<CameraController>();
+		if (GameManager.Instance.CameraController == null)
+			GameManager.Instance.CameraController = Camera.main.GetComponent<CameraController>();
 
 		// On the first run the camera starts only after the intro finishes; otherwise it starts at
 		// once.
-		if (!USingleton<GameManager>.Instance.IntroComplete)
+		if (!GameManager.Instance.IntroComplete)
 		{
-			USingleton<GameManager>.Instance.IntroController = USingleton<UIManager>.Instance.Show<IntroController>("Intro");
-			USingleton<GameManager>.Instance.IntroController.PlayIntro(() => {
-				USingleton<GameManager>.Instance.CameraController.StartGameCamera();
+			GameManager.Instance.IntroController = UIManager.Instance.Show<IntroController>("Intro");
+			GameManager.Instance.IntroController.PlayIntro(() => {
+				GameManager.Instance.CameraController.StartGameCamera();
 			});
 		}
 		else
 		{
-			USingleton<GameManager>.Instance.CameraController.StartGameCamera();
+			GameManager.Instance.CameraController.StartGameCamera();
 		}
 	}
 
@@ -79,7 +79,7 @@ public class UIController : UMonoBehaviour
 		ResumeButton.onClick.AddListener(HandResumeButtonOnClick);
 		// Re-anchors to this RectTransform on each enable, after Awake has anchored to the plain
 		// transform.
-		USingleton<UIManager>.Instance.SetAnchor(GetComponent<RectTransform>());
+		UIManager.Instance.SetAnchor(GetComponent<RectTransform>());
 
 		ProgressCanvasGroup.alpha = 0;
 	}
@@ -91,13 +91,13 @@ public class UIController : UMonoBehaviour
 
 	public void PositiveEffect()
 	{
-		USingleton<AudioManager>.Instance.PlaySoundRandomPitch("ProgressBarPositive", 0f);
+		AudioManager.Instance.PlaySoundRandomPitch("ProgressBarPositive", 0f);
 		AnimateBorderEffect(ProgressBorderEffectPositive);
 	}
 
 	public void NegativeEffect()
 	{
-		USingleton<AudioManager>.Instance.PlaySound("BadMash", 0f, 1f);
+		AudioManager.Instance.PlaySound("BadMash", 0f, 1f);
 		AnimateBorderEffect(ProgressBorderEffectNegative);
 	}
 
@@ -133,7 +133,7 @@ public class UIController : UMonoBehaviour
 		{
 			BloodSplatter.DOKill();
 			BloodSplatter.DOFade(alpha, duration).SetEase(Ease.Linear).OnComplete(() => {
-				if (!USingleton<GameManager>.Instance.IsBossModeActive && !USingleton<GameManager>.Instance.isGameOver )
+				if (!GameManager.Instance.IsBossModeActive && !GameManager.Instance.isGameOver )
 				{
 					BloodSplatter.DOFade(0, 2).SetEase(Ease.Linear);
 				}
@@ -205,13 +205,13 @@ public class UIController : UMonoBehaviour
 
 	private void Update()
 	{
-		if (USingleton<GameManager>.Instance.isGameOver)
+		if (GameManager.Instance.isGameOver)
 		{
 			// Game-over UI is opened once, the first frame the game-over modal is found inactive.
 			if (!GameOverMoadel.gameObject.activeSelf)
 			{
 				GameUIModal.gameObject.SetActive(false);
-				USingleton<UIManager>.Instance.GameOverBlocker.Show();
+				UIManager.Instance.GameOverBlocker.Show();
 				GameOverMoadel.gameObject.SetActive(true);
 			}
 		}
@@ -219,14 +219,14 @@ public class UIController : UMonoBehaviour
 		{
 			// Only restart the slider tween when progress actually changes, so a running tween
 			// isn't killed every frame.
-			if (m_CurrentProgress != USingleton<GameManager>.Instance.currentProgress)
+			if (m_CurrentProgress != GameManager.Instance.currentProgress)
 			{
-				m_CurrentProgress = USingleton<GameManager>.Instance.currentProgress;
+				m_CurrentProgress = GameManager.Instance.currentProgress;
 				ProgressSlider.DOKill();
 				ProgressSlider.DOValue(m_CurrentProgress, 0.25f).SetEase(Ease.OutQuad);
 			}
 
-			GamesCollected.text = USingleton<GameManager>.Instance.gamesCollected.ToString() + " / " + USingleton<GameManager>.Instance.gamesNeeded.ToString();
+			GamesCollected.text = GameManager.Instance.gamesCollected.ToString() + " / " + GameManager.Instance.gamesNeeded.ToString();
 
 			if (Input.GetKeyDown(KeyBindings.PAUSE)) HandResumeButtonOnClick();
 		}
@@ -236,7 +236,7 @@ public class UIController : UMonoBehaviour
 	{ 
 		// Pause opens only when not already paused and no prompt is active; the pause key and the
 		// resume button share this path.
-		if (!USingleton<GameManager>.Instance.isPaused && !USingleton<UIManager>.Instance.ActivePrompt)
+		if (!GameManager.Instance.isPaused && !UIManager.Instance.ActivePrompt)
 		{
 			PauseModal.gameObject.SetActive(true);
 			PauseModal.Pause();
@@ -245,7 +245,7 @@ public class UIController : UMonoBehaviour
 
 	private void UnPause()
 	{
-		USingleton<UIManager>.Instance.Blocker.Hide();
-		USingleton<GameManager>.Instance.Pause();
+		UIManager.Instance.Blocker.Hide();
+		GameManager.Instance.Pause();
 	}
 }

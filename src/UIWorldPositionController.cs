@@ -16,7 +16,7 @@ public class UIWorldPositionController : UMonoBehaviour
 
 	public void Update()
 	{
-		RectTransform canvasRectTransform = USingleton<UIManager>.Instance.CanvasRectTransform;
+		RectTransform canvasRectTransform = UIManager.Instance.CanvasRectTransform;
 		Vector2 viewportPosition = Camera.main.WorldToViewportPoint(m_WorldPosition.position);
 		// Maps viewport 0..1 to canvas coordinates centred on 0; e.g. x 0.75 on an 800-wide canvas
 		// gives 600 - 400 = 200.
