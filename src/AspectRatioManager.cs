@@ -28,13 +28,13 @@ public class AspectRatioManager : UMonoBehaviour
                 // Width takes priority: a width of 1280 forces a height of 720.
                 if (m_LastWidth != width)
                 {
-                    float heightAccordingToWidth = (width / (float)16) * 9;
+                    float heightAccordingToWidth = (width / 16f) * 9;
                     Screen.SetResolution(width, (int)heightAccordingToWidth, false);
                 }
                 else if (m_LastHeight != height)
                 {
                     // A height of 900 forces a width of 1600.
-                    float widthAccordingToHeight = (height / (float)9) * 16;
+                    float widthAccordingToHeight = (height / 9f) * 16;
                     Screen.SetResolution((int)widthAccordingToHeight, height, false);
                 }
 

@@ -44,7 +44,6 @@ public class AssetManager : USingleton<AssetManager>
         // The key ignores T, so asking for one path under two types returns the first cached
         // object cast with as, which can give null.
         int key = asset.GetHashCode();
-        T result = null;
 
         if (m_Assets.ContainsKey(key))
         {
@@ -53,7 +52,7 @@ public class AssetManager : USingleton<AssetManager>
 
         // A failed load is cached as null too, so later calls return null without trying to load
         // again.
-        result = (T)Resources.Load<T>(asset);
+        T result = Resources.Load<T>(asset);
         m_Assets.Add(key, result);
         Debug.Log("[AssetManager] - Added '" + asset + "' to Cached Assets as Type: " + typeof(T).ToString());
         return result;

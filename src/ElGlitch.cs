@@ -80,7 +80,7 @@ public class ElGlitch : AbstractEnemy
 
                 UIManager.Instance.UIController.NegativeEffect();
                 // With TOTAL_PROGRESS 100 this removes 10 points per cycle of about one second.
-                GameManager.Instance.RemoveCurrentProgress(Mathf.RoundToInt((int)GameManager.TOTAL_PROGRESS * 0.1f));
+                GameManager.Instance.RemoveCurrentProgress(Mathf.RoundToInt(GameManager.TOTAL_PROGRESS * 0.1f));
                 UIManager.Instance.UIController.AddBloodSplatter(0.2f);
                 yield return new WaitForSeconds(0.5f);
             }

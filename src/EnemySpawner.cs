@@ -93,7 +93,7 @@ public class EnemySpawner : UMonoBehaviour {
 		// and Spawn are called.
 		if (m_CanSpawn) {
 			if (m_SpawnNext < Time.time) {
-				m_EnemyGameObject = Instantiate(m_SpawnPrefab, position, Quaternion.identity) as GameObject;
+				m_EnemyGameObject = Instantiate(m_SpawnPrefab, position, Quaternion.identity);
 
 				AbstractEnemy enemy = m_EnemyGameObject.GetComponent<AbstractEnemy>();
 				enemy.SetSpawner(this);

@@ -48,7 +48,7 @@ public class GameCollectableController : UMonoBehaviour
 
 			int rand = Random.Range( 0, m_SpawnPoints.Count);
 
-			GameObject gameSpawner = Instantiate( m_Prefab, m_SpawnPoints[ rand].position, Quaternion.identity) as GameObject;
+			GameObject gameSpawner = Instantiate( m_Prefab, m_SpawnPoints[ rand].position, Quaternion.identity);
 
 			GameCollectableSpawner gcs = gameSpawner.GetComponent< GameCollectableSpawner>();
 			// Passes false only for the very first collectable, true for all later ones.

@@ -95,7 +95,7 @@ public class IdeaFairy : AbstractEnemy
 
                 UIManager.Instance.UIController.NegativeEffect();
                 // With TOTAL_PROGRESS 100 this removes 5 points per cycle of about one second.
-                GameManager.Instance.RemoveCurrentProgress(Mathf.RoundToInt((int)GameManager.TOTAL_PROGRESS * 0.05f));
+                GameManager.Instance.RemoveCurrentProgress(Mathf.RoundToInt(GameManager.TOTAL_PROGRESS * 0.05f));
                 UIManager.Instance.UIController.AddBloodSplatter(0.15f);
                 yield return new WaitForSeconds(0.5f);
             }

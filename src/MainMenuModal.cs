@@ -158,7 +158,7 @@ public class MainMenuModal : UMonoBehaviour
         var fade = m_OptionsMenuSelected ? 1f : 0f;
 
         // Interactable changes at once, so the options cannot be used while the panel fades out.
-        m_OptionsCanvasGroup.interactable = m_OptionsMenuSelected ? true : false;
+        m_OptionsCanvasGroup.interactable = m_OptionsMenuSelected;
 
         m_OptionsCanvasGroup.DOKill();
         // The tween drives a local copy of the alpha, and the null check stops it from writing to

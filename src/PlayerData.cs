@@ -41,8 +41,8 @@ public class PlayerData
 
 		m_EffectsVolume = PlayerPrefs.GetFloat("EffectsVolume");
 		m_MusicVolume = PlayerPrefs.GetFloat("MusicVolume");
-		m_TutorialActive = PlayerPrefs.GetInt("TutorialActive") == 0 ? false : true;
-		m_WindowedMode = PlayerPrefs.GetInt("WindowedMode") == 0 ? false : true;
+		m_TutorialActive = PlayerPrefs.GetInt("TutorialActive") != 0;
+		m_WindowedMode = PlayerPrefs.GetInt("WindowedMode") != 0;
 
 		bool resaveGameData = false;
 

@@ -93,7 +93,7 @@ public class PopGunController : UMonoBehaviour
 
             // The cork bounces off in an arc: up 2.5 and right 2.5 from the impact point, then
             // down to 5 right, fading over the last half.
-            Vector3 _corkStart = m_Cork.transform.position;
+            Vector3 _corkStart = m_Cork.position;
 
             Vector3[] path = new Vector3[] {
             new Vector3(_corkStart.x + 2.5f, _corkStart.y + 2.5f, _corkStart.z),

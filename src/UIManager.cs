@@ -35,8 +35,7 @@ public class UIManager : USingleton<UIManager>
         var uiElement = Instantiate(AssetManager.Instance.GetAsset<GameObject>(assetKey));
         uiElement.name = uiElement.name.Replace("(Clone)", string.Empty);
 
-        RectTransform rectTransform = null;
-        rectTransform = uiElement.GetComponent<RectTransform>();
+        RectTransform rectTransform = uiElement.GetComponent<RectTransform>();
         rectTransform.SetParent(m_UIAnchor);
         rectTransform.localPosition = Vector3.zero;
         rectTransform.localRotation = Quaternion.identity;
@@ -45,10 +44,7 @@ public class UIManager : USingleton<UIManager>
         rectTransform.gameObject.SetActive(true);
 
         // Returns null when the instance has no component of type T.
-        T output = default(T);
-        output = rectTransform.GetComponent<T>();
-
-        return output;
+        return rectTransform.GetComponent<T>();
     }
 
     public override void Clear()
