@@ -27,8 +27,8 @@ public class GameCollectableSpawner : UMonoBehaviour {
 	public void Init(bool _canDecay) {
 		// One sprite from the list is picked at random, and the particles are re-parented to
 		// follow it.
-		int _getCollectable = Random.Range(0, m_Collectables.Count);
-		m_Collectable = m_Collectables[_getCollectable];
+		int _collectableIndex = Random.Range(0, m_Collectables.Count);
+		m_Collectable = m_Collectables[_collectableIndex];
 
 		m_Particles.transform.SetParent(m_Collectable.transform);
 		m_Particles.transform.localScale = Vector3.one;
@@ -43,11 +43,11 @@ public class GameCollectableSpawner : UMonoBehaviour {
 
 		// The sign is ±1. It sets a 1-unit bob on Y and 0.5 units on X and Z, each with its own
 		// period so the motion doesn't repeat neatly.
-		float _yPos = Random.Range(0, 2) == 0 ? -1 : 1;
+		float _direction = Random.Range(0, 2) == 0 ? -1 : 1;
 
-		m_Collectable.transform.DOLocalMoveY(_yPos, 5f).SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
-		m_Collectable.transform.DOLocalMoveX(_yPos / 2f, 1.5f).SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
-		m_Collectable.transform.DOLocalMoveZ(_yPos / 2f, 2.5f).SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
+		m_Collectable.transform.DOLocalMoveY(_direction, 5f).SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
+		m_Collectable.transform.DOLocalMoveX(_direction / 2f, 1.5f).SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
+		m_Collectable.transform.DOLocalMoveZ(_direction / 2f, 2.5f).SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
 
 		if (_canDecay) {
 			// A decaying pickup stays for m_Decay seconds, fades for 1 s, then destroys itself.

@@ -210,7 +210,7 @@ public class MainMenuModal : UMonoBehaviour
         Application.Quit();
     }
 
-    private void HandleTrophiesButtnOnClick()
+    private void HandleTrophiesButtonOnClick()
     {
         GameJolt.UI.Manager.Instance.ShowTrophies();
     }

@@ -76,7 +76,7 @@ public class UIController : UMonoBehaviour
 
 	public void OnEnable()
 	{
-		ResumeButton.onClick.AddListener(HandResumeButtonOnClick);
+		ResumeButton.onClick.AddListener(HandleResumeButtonOnClick);
 		// Re-anchors to this RectTransform on each enable, after Awake has anchored to the plain
 		// transform.
 		UIManager.Instance.SetAnchor(GetComponent<RectTransform>());
@@ -86,7 +86,7 @@ public class UIController : UMonoBehaviour
 
 	public void OnDisable()
 	{
-		ResumeButton.onClick.RemoveListener(HandResumeButtonOnClick);
+		ResumeButton.onClick.RemoveListener(HandleResumeButtonOnClick);
 	}
 
 	public void PositiveEffect()
@@ -228,11 +228,11 @@ public class UIController : UMonoBehaviour
 
 			GamesCollected.text = GameManager.Instance.gamesCollected.ToString() + " / " + GameManager.Instance.gamesNeeded.ToString();
 
-			if (Input.GetKeyDown(KeyBindings.PAUSE)) HandResumeButtonOnClick();
+			if (Input.GetKeyDown(KeyBindings.PAUSE)) HandleResumeButtonOnClick();
 		}
 	}
 
-	private void HandResumeButtonOnClick()
+	private void HandleResumeButtonOnClick()
 	{ 
 		// Pause opens only when not already paused and no prompt is active; the pause key and the
 		// resume button share this path.
