@@ -68,7 +68,7 @@ public class CameraController : UMonoBehaviour
                 GameManager.Instance.PlayerController.ActivateControls(true, true, true);
             }
 
-            GameManager.Instance.AddCurrentProgress(50);
+            GameManager.Instance.AddCurrentProgress(GameManager.START_PROGRESS);
             GameManager.Instance.StartGame();
         }); 
     }
